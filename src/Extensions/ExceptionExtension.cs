@@ -1,0 +1,52 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Threading.Tasks;
+
+namespace Brarovo.Front.Api.ElavonPaymentPlugin.Extensions;
+
+/// <summary>
+/// Moves faults from background tasks onto the main synchronization context so they are not lost
+/// unobserved on a worker thread.
+/// </summary>
+internal static class ExceptionExtension
+{
+    /// <summary>
+    /// Rethrows the exception of the given task to the main thread.
+    /// </summary>
+    /// <param name="task">The task to rethrow the exception from.</param>
+    /// <remarks>
+    /// This method is used to rethrow the exception of a task to the main thread.
+    /// It captures the exception of the task using <see cref="ExceptionDispatchInfo.Capture(Exception)"/>,
+    /// and then posts a delegate to the main synchronization context to rethrow the captured exception.
+    /// </remarks>
+    internal static void RethrowExceptionToMainThread(this Task task)
+    {
+        // The continuation runs only when the task faults; completed or cancelled tasks are
+        // ignored.
+        task.ContinueWith(failedTask =>
+            {
+                RethrowExceptionToMainThread(failedTask.Exception);
+            },
+            TaskContinuationOptions.OnlyOnFaulted);
+    }
+
+    /// <summary>
+    /// Rethrows the base exception of an AggregateException, preserving the stack trace, on the main thread.
+    /// </summary>
+    /// <param name="aggregateException">The AggregateException containing the exception to be rethrown.</param>
+    private static void RethrowExceptionToMainThread(AggregateException aggregateException)
+    {
+        // Guards against a continuation that runs without an aggregate exception.
+        if (aggregateException == null)
+        {
+            return;
+        }
+
+        // GetBaseException unwraps nested aggregates to the innermost cause, and capturing it
+        // keeps the original stack trace when it is thrown again.
+        ExceptionDispatchInfo exceptionWithStackTrace = ExceptionDispatchInfo.Capture(aggregateException.GetBaseException());
+        // Throwing inside the posted delegate raises the exception on the main context's thread
+        // rather than on the task's thread.
+        ElavonPaymentPlugin._mainSynchronizationContext.Post(ex => ((ExceptionDispatchInfo)ex).Throw(), exceptionWithStackTrace);
+    }
+}
