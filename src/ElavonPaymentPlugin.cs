@@ -62,7 +62,7 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin
             {
                 // Nothing is rethrown. Staff see the failure, and the plugin asks to be shut down
                 // instead of staying half loaded.
-                PluginContext.Operations.AddErrorMessage(Language.PluginFailedToStart + " ElavonPayment", "ElavonPayment");
+                PluginContext.Operations.AddErrorMessage(string.Format(Language.PluginFailedToStart, e.Message), "ElavonPayment");
                 PluginContext.Log.DebugError("Plugin not started", e);
                 PluginContext.Shutdown();
             }

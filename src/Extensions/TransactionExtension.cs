@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using ECRUtilATLLib;
+using Brarovo.Front.Api.ElavonPaymentPlugin.Enum;
 using Brarovo.Front.Api.ElavonPaymentPlugin.Resources;
 using Brarovo.Front.Api.ElavonPaymentPlugin.Services.Storages;
 
@@ -114,7 +115,7 @@ internal static class TransactionExtension
         // initialized transaction.
         InitDefault(transaction, sum);
         // The terminal takes the operation type as the numeric enum value in text form.
-        transaction.TransactionTypeIn = ((short)TransactionOperationType.SvrTypeSale).ToString();
+        transaction.TransactionTypeIn = ((short)TransactionType.Sale).ToString();
         transaction.InvoiceNumberIn = orderNumber;
         PluginLog.FinishMethod(_log);
 
@@ -134,7 +135,7 @@ internal static class TransactionExtension
         // A null receipt throws when its invoice number is read, after the defaults have already
         // been written to the transaction.
         InitDefault(transaction, sum);
-        transaction.TransactionTypeIn = ((short)TransactionOperationType.SvrTypeRefund).ToString();
+        transaction.TransactionTypeIn = ((short)TransactionType.Refund).ToString();
         // The refund reuses the invoice number stored with the original sale receipt.
         transaction.InvoiceNumberIn = receipt.InvoiceNumber;
 

@@ -42,7 +42,7 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Services.PaymentProcessor
             if (string.IsNullOrEmpty(ip))
             {
                 _log.DebugError("ip is null or empty");
-                throw new PaymentActionFailedException("ip " + Language.IsNullOrEmpty);
+                throw new PaymentActionFailedException(string.Format(Language.IsNullOrEmpty, "ip"));
             }
             _elavonManager.UpdateTerminalIPAddress(ip);
             _log.FinishMethod();

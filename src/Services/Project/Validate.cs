@@ -69,7 +69,7 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Services.Project
             if (string.IsNullOrEmpty(terminalIP))
             {
                 _log.DebugError("terminalIP is null or empty");
-                errorMessage += "terminalIP " + Language.IsNullOrEmpty;
+                errorMessage += string.Format(Language.IsNullOrEmpty, "terminalIP");
             }
 
             if (!IPAddress.TryParse(terminalIP, out _))
