@@ -149,6 +149,7 @@ namespace System.Data.Entity
 
     public class DbConfiguration
     {
+        /// <summary>The provider stands in together with DbContext, so there is nothing to map.</summary>
         protected internal void SetProviderServices(string providerInvariantName, SqlServerCompact.SqlCeProviderServices provider)
         {
         }
