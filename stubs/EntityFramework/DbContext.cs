@@ -111,9 +111,10 @@ namespace System.Data.Entity
 
         int IDbSet.AcceptAdded()
         {
+            var lastKey = _rows.Max(e => (int)Key.GetValue(e));
             foreach (var entity in _added.Where(e => (int)Key.GetValue(e) == 0))
             {
-                Key.SetValue(entity, _rows.Max(e => (int)Key.GetValue(e)) + 1);
+                Key.SetValue(entity, ++lastKey);
             }
 
             var count = _added.Count;
