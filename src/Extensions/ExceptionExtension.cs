@@ -5,19 +5,19 @@ using System.Threading.Tasks;
 namespace Brarovo.Front.Api.ElavonPaymentPlugin.Extensions;
 
 /// <summary>
-/// Moves faults from background tasks onto the main synchronization context so they are not lost
-/// unobserved on a worker thread.
+/// Moves faults from background tasks onto the main synchronization context and logs them there, so
+/// they are not lost unobserved on a worker thread.
 /// </summary>
 internal static class ExceptionExtension
 {
     /// <summary>
-    /// Rethrows the exception of the given task to the main thread.
+    /// Hands the exception of the given task to the main synchronization context, which logs it.
     /// </summary>
     /// <param name="task">The task to rethrow the exception from.</param>
     /// <remarks>
-    /// This method is used to rethrow the exception of a task to the main thread.
+    /// This method is used to hand the exception of a task to the main synchronization context.
     /// It captures the exception of the task using <see cref="ExceptionDispatchInfo.Capture(Exception)"/>,
-    /// and then posts a delegate to the main synchronization context to rethrow the captured exception.
+    /// and then posts a delegate to the main synchronization context to log the captured exception.
     /// </remarks>
     internal static void RethrowExceptionToMainThread(this Task task)
     {
@@ -31,7 +31,7 @@ internal static class ExceptionExtension
     }
 
     /// <summary>
-    /// Rethrows the base exception of an AggregateException, preserving the stack trace, on the main thread.
+    /// Logs the base exception of an AggregateException, preserving the stack trace, on the main synchronization context.
     /// </summary>
     /// <param name="aggregateException">The AggregateException containing the exception to be rethrown.</param>
     private static void RethrowExceptionToMainThread(AggregateException aggregateException)
@@ -43,10 +43,10 @@ internal static class ExceptionExtension
         }
 
         // GetBaseException unwraps nested aggregates to the innermost cause, and capturing it
-        // keeps the original stack trace when it is thrown again.
+        // keeps the original stack trace for the log.
         ExceptionDispatchInfo exceptionWithStackTrace = ExceptionDispatchInfo.Capture(aggregateException.GetBaseException());
-        // Throwing inside the posted delegate raises the exception on the main context's thread
-        // rather than on the task's thread.
-        ElavonPaymentPlugin._mainSynchronizationContext.Post(ex => ((ExceptionDispatchInfo)ex).Throw(), exceptionWithStackTrace);
+        // The base context runs the posted delegate on a thread-pool thread, where a throw would end
+        // the process, so the exception is logged there instead.
+        ElavonPaymentPlugin._mainSynchronizationContext.Post(ex => PluginContext.Log.DebugError(((ExceptionDispatchInfo)ex).SourceException), exceptionWithStackTrace);
     }
 }

@@ -82,6 +82,21 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Tests
         }
 
         [Fact]
+        public void Pay_WhenTheTerminalCallThrows_FailsThePaymentAndNotTheProcess()
+        {
+            using var test = new TestHost();
+            var transactionId = Guid.NewGuid();
+
+            // The terminal refuses the amount "00000000-150" by throwing on its worker thread. The
+            // test host swallows an exception left there; a point-of-sale host would end.
+            var error = Assert.Throws<PaymentActionFailedException>(() => test.Pay(-1.5m, 107, transactionId));
+
+            Assert.Contains("Terminal call failed: ERROR: Input string was not in a correct format", test.Log.ToString());
+            Assert.Equal("Unknown", error.Message);
+            Assert.Null(TestHost.FindReceipt(transactionId));
+        }
+
+        [Fact]
         public void Pay_OnSeveralTerminals_UsesTheChosenTerminal()
         {
             using var test = new TestHost("127.0.0.1", "Bar|127.0.0.3", "Kitchen|127.0.0.2");

@@ -62,8 +62,8 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Services.ElavonEvent
             _log.StartMethod();
             TransactionClass transactionResult = null;
             // The lambda sets transactionResult on the worker thread; Join ensures it is set
-            // before it is logged and returned.
-            var thread = new Thread(() => transactionResult = ExecuteTransaction(transaction));
+            // before it is logged and returned. It stays null when the terminal call throws.
+            var thread = new Thread(() => RunTerminalCall(() => transactionResult = ExecuteTransaction(transaction)));
             thread.Start();
             thread.Join();
             _log.FinishMethod(nameof(transactionResult), transactionResult);
@@ -72,7 +72,7 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Services.ElavonEvent
 
 		/// <summary>
 		/// ReportX only reads settlement data and ReportZ performs the settlement; either way the
-		/// same settlementClass instance is returned.
+		/// same settlementClass instance is returned, or null when the terminal call throws.
 		/// </summary>
 		public SettlementClass ReportThreadStart(SettlementClass settlementClass, ReportType reportType)
         {
@@ -82,10 +82,10 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Services.ElavonEvent
             switch (reportType)
             {
                 case ReportType.ReportX:
-                    thread = new Thread(() => settlementResult = ExecuteReportX(settlementClass));
+                    thread = new Thread(() => RunTerminalCall(() => settlementResult = ExecuteReportX(settlementClass)));
                     break;
                 case ReportType.ReportZ:
-                    thread = new Thread(() => settlementResult = ExecuteReportZ(settlementClass));
+                    thread = new Thread(() => RunTerminalCall(() => settlementResult = ExecuteReportZ(settlementClass)));
                     break;
                 default:
                     // An unknown report type throws before any thread is created.
@@ -103,6 +103,22 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Services.ElavonEvent
             _log.StartMethod();
             SetTerminalIPAddress(ipAddress);
             _log.FinishMethod();
+        }
+
+        /// <summary>
+        /// Runs a terminal call on its worker thread. An exception left on that thread would end the
+        /// process, so it is logged here and the call's result stays null.
+        /// </summary>
+        private void RunTerminalCall(Action terminalCall)
+        {
+            try
+            {
+                terminalCall();
+            }
+            catch (Exception e)
+            {
+                _log.DebugError("Terminal call failed", e);
+            }
         }
 
         private SettlementClass ExecuteReportX(SettlementClass settlementClass)

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net;
 using Brarovo.Front.Api.ElavonPaymentPlugin.Extensions;
 using Brarovo.Front.Api.ElavonPaymentPlugin.Interface;
@@ -48,11 +49,10 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Services.Project
             var errorMessage = string.Empty;
             foreach (var multiTerminal in _settingsProvider.GetMultiTerminals())
             {
-                // Joining a single string adds no separator, so the messages of consecutive
-                // terminals run together with nothing between them.
-                errorMessage += string.Join(
+                // Each terminal's messages go on a line of their own; valid terminals add nothing.
+                errorMessage = string.Join(
                     "\n",
-                    CheckDefaultTerminalIP(multiTerminal.TerminalIP));
+                    new[] { errorMessage, CheckDefaultTerminalIP(multiTerminal.TerminalIP) }.Where(message => message.Length > 0));
             }
 
             _log.FinishMethod();
