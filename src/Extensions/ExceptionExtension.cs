@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.ExceptionServices;
 using System.Threading.Tasks;
 
 namespace Brarovo.Front.Api.ElavonPaymentPlugin.Extensions;
@@ -13,11 +12,10 @@ internal static class ExceptionExtension
     /// <summary>
     /// Hands the exception of the given task to the main synchronization context, which logs it.
     /// </summary>
-    /// <param name="task">The task to rethrow the exception from.</param>
+    /// <param name="task">The task whose exception is logged.</param>
     /// <remarks>
     /// This method is used to hand the exception of a task to the main synchronization context.
-    /// It captures the exception of the task using <see cref="ExceptionDispatchInfo.Capture(Exception)"/>,
-    /// and then posts a delegate to the main synchronization context to log the captured exception.
+    /// It posts a delegate to the main synchronization context to log the base exception of the task.
     /// </remarks>
     internal static void RethrowExceptionToMainThread(this Task task)
     {
@@ -33,7 +31,7 @@ internal static class ExceptionExtension
     /// <summary>
     /// Logs the base exception of an AggregateException, preserving the stack trace, on the main synchronization context.
     /// </summary>
-    /// <param name="aggregateException">The AggregateException containing the exception to be rethrown.</param>
+    /// <param name="aggregateException">The AggregateException containing the exception to be logged.</param>
     private static void RethrowExceptionToMainThread(AggregateException aggregateException)
     {
         // Guards against a continuation that runs without an aggregate exception.
@@ -42,11 +40,10 @@ internal static class ExceptionExtension
             return;
         }
 
-        // GetBaseException unwraps nested aggregates to the innermost cause, and capturing it
-        // keeps the original stack trace for the log.
-        ExceptionDispatchInfo exceptionWithStackTrace = ExceptionDispatchInfo.Capture(aggregateException.GetBaseException());
+        // GetBaseException unwraps nested aggregates to the innermost cause, which keeps its
+        // original stack trace for the log.
         // The base context runs the posted delegate on a thread-pool thread, where a throw would end
         // the process, so the exception is logged there instead.
-        ElavonPaymentPlugin._mainSynchronizationContext.Post(ex => PluginContext.Log.DebugError(((ExceptionDispatchInfo)ex).SourceException), exceptionWithStackTrace);
+        ElavonPaymentPlugin._mainSynchronizationContext.Post(ex => PluginContext.Log.DebugError((Exception)ex), aggregateException.GetBaseException());
     }
 }
