@@ -13,7 +13,7 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Extensions;
 internal static class TransactionExtension
 {
     private static readonly ILog _log = PluginContext.Log;
-    private static readonly string LabeInTheReceipt = Language.Amount;
+    private static readonly string LabelInTheReceipt = Language.Amount;
 
     /// <summary>
     /// Any status text that does not parse as a short maps to this value and so falls through to
@@ -37,7 +37,7 @@ internal static class TransactionExtension
     /// </remarks>
     internal static string GetTransactionStatusString(this string statusStr)
     {
-        PluginLog.StartMethod(_log, $"statusStr is", statusStr);
+        PluginLog.StartMethod(_log, "statusStr is", statusStr);
 
         // Null, empty, non-numeric or out-of-range text fails to parse here instead of throwing.
         if (!short.TryParse(statusStr, out var status))
@@ -79,7 +79,7 @@ internal static class TransactionExtension
     /// <returns>A string representation of the tokenisation status.</returns>
     internal static string GetTokenisationStatusString(this short tokenisationStatus)
     {
-        PluginLog.StartMethod(_log, $"tokenisationStatus", tokenisationStatus);
+        PluginLog.StartMethod(_log, "tokenisationStatus", tokenisationStatus);
 
         // These texts are fixed English strings and do not come from the localized resources.
         var result = tokenisationStatus switch
@@ -156,7 +156,7 @@ internal static class TransactionExtension
         // Every request carries the same fixed ECR message number.
         transaction.MessageNumberIn = DefaultECRNumber;
         transaction.Amount1In = sumValue;
-        transaction.Amount1LabelIn = LabeInTheReceipt;
+        transaction.Amount1LabelIn = LabelInTheReceipt;
         PluginLog.FinishMethod(_log);
     }
 
@@ -171,14 +171,14 @@ internal static class TransactionExtension
     /// </remarks>
     private static int CalculateToThePenny(decimal value)
     {
-        PluginLog.StartMethod(_log, $"value is", value);
+        PluginLog.StartMethod(_log, "value is", value);
         // The cast truncates toward zero rather than rounding, so 12.345 gives 1234 and -0.019
         // gives -1. Values at or above about 21474836.48 exceed int range and throw
         // OverflowException.
-        int toTen = (int)(value * 100);
-        PluginLog.FinishMethod(_log, $"toTen", toTen);
+        int pennies = (int)(value * 100);
+        PluginLog.FinishMethod(_log, "pennies", pennies);
 
-        return toTen;
+        return pennies;
     }
 
     /// <summary>
@@ -188,12 +188,12 @@ internal static class TransactionExtension
     /// <returns>A string representation of the specified decimal value, padded with leading zeros.</returns>
     private static string To12DigitString(decimal value)
     {
-        PluginLog.StartMethod(_log, $"value", value);
+        PluginLog.StartMethod(_log, "value", value);
         // Example: 12.34 becomes 1234 and then "000000001234". PadLeft never shortens, so the
         // result is always at least twelve characters, and a negative value keeps its minus sign
         // among the padding, as in "00000000-150".
         string to12DigitString = CalculateToThePenny(value).ToString().PadLeft(TotalWidth, PaddingChar);
-        PluginLog.FinishMethod(_log, $"to12DigitString", to12DigitString);
+        PluginLog.FinishMethod(_log, "to12DigitString", to12DigitString);
 
         return to12DigitString;
     }
