@@ -55,14 +55,14 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin
                     throw new PluginSettingsException(message);
                 }
 
-                PluginContext.Operations.AddNotificationMessage(Language.PluginStartedSuccessfully + " ElavonPayment", "ElavonPayment");
+                PluginContext.Operations.AddNotificationMessage(Language.PluginStartedSuccessfully + " " + GlobalConst.NamePlugin, GlobalConst.NamePlugin);
                 PluginContext.Log.DebugInfo("Plugin ElavonPayment started successfully");
             }
             catch (Exception e)
             {
                 // Nothing is rethrown. Staff see the failure, and the plugin asks to be shut down
                 // instead of staying half loaded.
-                PluginContext.Operations.AddErrorMessage(string.Format(Language.PluginFailedToStart, e.Message), "ElavonPayment");
+                PluginContext.Operations.AddErrorMessage(string.Format(Language.PluginFailedToStart, e.Message), GlobalConst.NamePlugin);
                 PluginContext.Log.DebugError("Plugin not started", e);
                 PluginContext.Shutdown();
             }
