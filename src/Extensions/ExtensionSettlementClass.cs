@@ -22,7 +22,7 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Extensions
         /// <summary>
         /// Message number sent with every settlement request, X and Z alike.
         /// </summary>
-        private const string Default = "01";
+        private const string DefaultMessageNumber = "01";
         #endregion
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Extensions
         /// <param name="settlementType">Тип отчета</param>
         internal static SettlementClass CreateXReport(this SettlementClass settlementClass, SettlementType settlementType)
         {
-            settlementClass.MessageNumberIn = Default;
+            settlementClass.MessageNumberIn = DefaultMessageNumber;
             // The enum is sent as a short: CurrentSettlement gives 0, LastSettlement gives 1.
             settlementClass.SettlementRecordTypeIn = (short) settlementType;
             settlementClass.ReturnApmDataIn = ENABLE;
@@ -48,7 +48,7 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Extensions
         {
             // No record type is set for Z, so SettlementRecordTypeIn keeps whatever the object
             // already holds. Both methods change the passed instance and return it.
-            settlementClass.MessageNumberIn = Default;
+            settlementClass.MessageNumberIn = DefaultMessageNumber;
             settlementClass.ReturnApmDataIn = ENABLE; 
             return settlementClass;
         }
