@@ -25,7 +25,6 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Services.Project
         public bool IsValidConfig(out string error)
         {
             _log.DebugInfo("Start");
-            error = string.Empty;
             var isValid = true;
             // The result depends only on the error text: any non-empty message makes the config
             // invalid.
