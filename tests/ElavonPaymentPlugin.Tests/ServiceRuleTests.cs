@@ -10,10 +10,10 @@ using Xunit;
 
 namespace Brarovo.Front.Api.ElavonPaymentPlugin.Tests
 {
-    /// <summary>The rules that the jobs rest on.</summary>
-    public class RuleTests
+    /// <summary>The rules that payments, reports and settings rest on.</summary>
+    public class ServiceRuleTests
     {
-        public RuleTests() => new StandInHost(Path.GetTempPath(), TextWriter.Null);
+        public ServiceRuleTests() => new StandInHost(Path.GetTempPath(), TextWriter.Null);
 
         private static bool IsValidConfig(out string error) =>
             new Validate(new PluginContextWrapper(), new SettingsService()).IsValidConfig(out error);

@@ -8,8 +8,8 @@ using Xunit;
 
 namespace Brarovo.Front.Api.ElavonPaymentPlugin.Tests
 {
-    /// <summary>One test a job, through the plug-in as the host loads and calls it.</summary>
-    public class JobTests
+    /// <summary>Each task of the plug-in, through the plug-in as the host loads and calls it.</summary>
+    public class PluginTests
     {
         private static bool TerminalServerRunning()
         {
