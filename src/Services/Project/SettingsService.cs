@@ -33,7 +33,7 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Services.Project
                 // Otherwise a single "Default" terminal with TerminalIP at index 0 is used.
                 _bufferMultiTerminal = UseMultiTerminal
                     ? Properties.Settings.Default.TerminalSettings.Cast<string>()
-                        .Select((value, index) => MultiTerminal.Create(value, index)).ToArray() ?? Array.Empty<MultiTerminal>()
+                        .Select((value, index) => MultiTerminal.Create(value, index)).ToArray()
                     : new[] { MultiTerminal.Create("Default", TerminalIP, _defaultTerminalIndex) };
             }
             catch(Exception e)
