@@ -45,14 +45,12 @@ namespace Brarovo.Front.Api.ElavonPaymentPlugin.Services.Project
         {
             _log.StartMethod();
 
-            var errorMessage = string.Empty;
-            foreach (var multiTerminal in _settingsProvider.GetMultiTerminals())
-            {
-                // Each terminal's messages go on a line of their own; valid terminals add nothing.
-                errorMessage = string.Join(
-                    "\n",
-                    new[] { errorMessage, CheckDefaultTerminalIP(multiTerminal.TerminalIP) }.Where(message => message.Length > 0));
-            }
+            // Each terminal's messages go on a line of their own; valid terminals add nothing.
+            var errorMessage = string.Join(
+                "\n",
+                _settingsProvider.GetMultiTerminals()
+                    .Select(multiTerminal => CheckDefaultTerminalIP(multiTerminal.TerminalIP))
+                    .Where(message => message.Length > 0));
 
             _log.FinishMethod();
             return errorMessage;
